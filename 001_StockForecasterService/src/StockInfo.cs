@@ -9,6 +9,7 @@ namespace StockForecasterService
     [System.ComponentModel.ToolboxItem(false)]
     public partial class StockInfo : System.Web.Services.WebService
     {
+        private SFSDataAccessLayer.StockInfoDAL DALObj;
         private decimal[] kValue;
         private decimal[] dValue;
         
@@ -249,8 +250,8 @@ namespace StockForecasterService
             // Calculate K values and D values 
             kValue = new decimal[priceList.Length - 1];
             // The D array has one slot per four-K window, and GetNextSpeculativePrice and the term
-            // forecasts read its last four entries, so priceList needs at least seven prices.
-            dValue = new decimal[priceList.Length - 3];
+            // forecasts read its last four entries, so priceList needs at least eight prices.
+            dValue = new decimal[kValue.Length - 3];
 
             // The first price only seeds high and low. K starts at the second price, so kValue[i -
             // 1] belongs to priceList[i]. Example: prices 10, 20, 15 give high 20 and low 10, so K

@@ -13,9 +13,9 @@ namespace SFSDataAccessLayer
         }
 
         //
-        //Connection String
+        //Connection String: the StockDB setting of Web.config, else the given one
         //
-        public const string STR_CONNECTION_STRING = "DATA SOURCE=203.0.113.10;" + "DATABASE=stockdb;" + "User ID=stockuser;PASSWORD=<password>";
+        public static readonly string STR_CONNECTION_STRING = System.Configuration.ConfigurationManager.ConnectionStrings["StockDB"]?.ConnectionString ?? "DATA SOURCE=203.0.113.10;" + "DATABASE=stockdb;" + "User ID=stockuser;PASSWORD=<password>";
 
         //
         //Opening a database connection
