@@ -80,6 +80,8 @@ namespace StockForecasterService.Tests
             string userId = "t" + Guid.NewGuid().ToString("N");
             Assert.Equal(1, service.RegisterUser("Test", "User", userId, "pw", "test@example.com"));
             Assert.Equal(2, service.RegisterUser("Test", "User", userId, "pw", "test@example.com"));
+            // a userid longer than its column fails the insert
+            Assert.Equal(0, service.RegisterUser("Test", "User", new string('x', 51), "pw", "test@example.com"));
         }
 
         [Fact]
