@@ -18,19 +18,22 @@ INSERT INTO Financial_info VALUES
 
 INSERT INTO DayPrice VALUES ('ACME', CURDATE(), 102.40, 101.90, 101.30, 100.80, 100.20, 99.80, 100.00);
 
--- ACME swings around 100, BYTE rises every day and SOLR falls every day
+-- ACME swings around 100, BYTE stands at 93.50 until 13 days ago and rises every day since, and
+-- SOLR falls every day
 INSERT INTO MonthPrice
     SELECT 'ACME', CURDATE() - INTERVAL seq DAY, ROUND(100 + 10 * SIN(0.25 * seq), 2),
         ROUND(100 + 10 * SIN(0.25 * (seq + 1)), 2), ROUND(101 + 10 * SIN(0.25 * seq), 2),
         ROUND(99 + 10 * SIN(0.25 * seq), 2)
     FROM seq_0_to_60
     UNION ALL
-    SELECT 'BYTE', CURDATE() - INTERVAL seq DAY, 100 - seq * 0.5, 99.5 - seq * 0.5, 100.2 - seq * 0.5,
-        99.4 - seq * 0.5
+    SELECT 'BYTE', CURDATE() - INTERVAL seq DAY, 100 - LEAST(seq, 13) * 0.5, 99.5 - LEAST(seq, 13) * 0.5,
+        100.2 - LEAST(seq, 13) * 0.5, 99.4 - LEAST(seq, 13) * 0.5
     FROM seq_0_to_60
     UNION ALL
     SELECT 'SOLR', CURDATE() - INTERVAL seq DAY, 40 + seq * 0.25, 40.25 + seq * 0.25, 40.4 + seq * 0.25,
         39.9 + seq * 0.25
     FROM seq_0_to_60;
 
-INSERT INTO User_info VALUES ('Jane', 'Doe', 'jdoe', 'secret', 'jdoe@example.com');
+-- jdoe's password is secret, kept as RegisterUser keeps it: Base64 of a salt and its PBKDF2 hash
+INSERT INTO User_info VALUES ('Jane', 'Doe', 'jdoe',
+    'V4m8pDTduqMhedy55IvKjw==:fOay7vPSeryddvlY83+IMgTJFKazFNHapDtpnuSvJ+c=', 'jdoe@example.com');

@@ -70,6 +70,6 @@ CREATE TABLE User_info
     first_name VARCHAR(50),
     last_name VARCHAR(50),
     userid VARCHAR(50) PRIMARY KEY,
-    password VARCHAR(50),
+    password VARCHAR(100),
     email VARCHAR(100)
 );

@@ -1,13 +1,14 @@
 using System;
 using System.Data;
 using System.Linq;
+using MySql.Data.MySqlClient;
 using Xunit;
 
 namespace StockForecasterService.Tests
 {
     // Each web method through StockInfo, as ASP.NET creates it, against the sample data that
-    // setup.sh loads: ACME swings around 100 and ends at 100.00 today, BYTE rises every day and
-    // SOLR falls every day.
+    // setup.sh loads: ACME swings around 100 and ends at 100.00 today, BYTE stands at 93.50 until 13
+    // days ago and rises every day since, and SOLR falls every day.
     public class StockInfoTests
     {
         private readonly StockInfo service = new StockInfo();
@@ -79,6 +80,15 @@ namespace StockForecasterService.Tests
         {
             string userId = "t" + Guid.NewGuid().ToString("N");
             Assert.Equal(1, service.RegisterUser("Test", "User", userId, "pw", "test@example.com"));
+            // the password is kept only as a salted hash, which LoginUser checks
+            using (MySqlConnection conn = new MySqlConnection(SFSDataAccessLayer.StockInfoDAL.STR_CONNECTION_STRING))
+            {
+                conn.Open();
+                MySqlCommand cmd = new MySqlCommand("select password from User_info where userid = @userId", conn);
+                cmd.Parameters.AddWithValue("@userId", userId);
+                Assert.NotEqual("pw", cmd.ExecuteScalar());
+            }
+            Assert.Equal(1, service.LoginUser(userId, "pw"));
             Assert.Equal(2, service.RegisterUser("Test", "User", userId, "pw", "test@example.com"));
             // a userid longer than its column fails the insert
             Assert.Equal(0, service.RegisterUser("Test", "User", new string('x', 51), "pw", "test@example.com"));
@@ -91,11 +101,14 @@ namespace StockForecasterService.Tests
             Assert.Equal(0, service.LoginUser("jdoe", "wrong"));
         }
 
-        // ACME's last 15 closing prices rise from 96.49 to 109.97 and fall back to 100.00
-        [Fact]
-        public void GetNextSpeculativePriceFollowsTheLatestDValues()
+        // ACME's last 15 closing prices rise from 96.49 to 109.97 and fall back to 100.00. BYTE's
+        // first two are equal, which gives K 0, then it rises to its high of 100.00.
+        [Theory]
+        [InlineData("ACME", "98.2825")]
+        [InlineData("BYTE", "100.00")]
+        public void GetNextSpeculativePriceFollowsTheLatestDValues(string stockID, string expected)
         {
-            Assert.Equal(98.2825m, service.GetNextSpeculativePrice("ACME"));
+            Assert.Equal(decimal.Parse(expected), service.GetNextSpeculativePrice(stockID));
         }
 
         [Theory]
@@ -106,13 +119,15 @@ namespace StockForecasterService.Tests
             Assert.Equal(decimal.Parse(expected), Math.Round(service.GetSpeculativePrice("ACME", termCode), 4));
         }
 
+        // BYTE's last four D values are all 100 over the last 14 days, so nothing crosses, and over
+        // the monthly prices they rise from 0 past 10
         [Theory]
-        [InlineData("ACME", "As per our prediction SELL the selected Stock")]
-        [InlineData("BYTE", "As per our Prediction BUY the selected Stock ")]
-        [InlineData("SOLR", "Currently Sitout/hold the stock available")]
-        public void GetTradingTipsGivesEachAnswer(string stockId, string tip)
+        [InlineData("ACME", 0, "As per our prediction SELL the selected Stock")]
+        [InlineData("BYTE", 1, "As per our Prediction BUY the selected Stock ")]
+        [InlineData("BYTE", 0, "Currently Sitout/hold the stock available")]
+        public void GetTradingTipsGivesEachAnswer(string stockId, int termCode, string tip)
         {
-            Assert.Equal(tip, service.GetTradingTips(stockId, 0));
+            Assert.Equal(tip, service.GetTradingTips(stockId, termCode));
         }
     }
 }

@@ -175,7 +175,7 @@ namespace StockForecasterService
             }
 
             // Each holds the latest index where the series crosses below 90 or rises above 10.
-            // Zero means no crossing.
+            // Zero means no crossing. Index 0 is never written, so the scan starts at index 2.
             int sell = 0;
             int buy = 0;
 
@@ -183,7 +183,7 @@ namespace StockForecasterService
             // more likely to become positive and k value greater than 90 is more
             // likely to become negetive
 
-            for (int i = 1; i < priceSeed.Length; i++)
+            for (int i = 2; i < priceSeed.Length; i++)
             {
                 if (priceSeed[i - 1] >= 90 && priceSeed[i] < 90)
                 {
@@ -255,9 +255,9 @@ namespace StockForecasterService
 
             // The first price only seeds high and low. K starts at the second price, so kValue[i -
             // 1] belongs to priceList[i]. Example: prices 10, 20, 15 give high 20 and low 10, so K
-            // is 100, then 50. If every price so far is equal, high - low is 0 and the decimal
-            // division throws DivideByZeroException.
-            kValue[0] = 100.0m * (priceList[1] - low) / (high - low);
+            // is 100, then 50. If every price so far is equal, high - low is 0 and K is 0, as the
+            // price stands at the low.
+            kValue[0] = high == low ? 0 : 100.0m * (priceList[1] - low) / (high - low);
 
             // High and low are the running extremes up to and including price i, not over the
             // whole list. A price cannot exceed high and fall below low at once, so else-if is
@@ -273,7 +273,7 @@ namespace StockForecasterService
                     low = priceList[i];
                 }
 
-                kValue[i - 1] = 100.0m * (priceList[i] - low) / (high - low);
+                kValue[i - 1] = high == low ? 0 : 100.0m * (priceList[i] - low) / (high - low);
             }
 
             for (int i = 3; i < kValue.Length; i++)

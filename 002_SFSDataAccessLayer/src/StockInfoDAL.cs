@@ -3,6 +3,7 @@ using System.Data;
 using MySql;
 using System.Xml.Serialization;
 using MySql.Data.MySqlClient;
+using System.Security.Cryptography;
 
 namespace SFSDataAccessLayer
 {
@@ -36,6 +37,16 @@ namespace SFSDataAccessLayer
             if (connObj.State == ConnectionState.Open)
                 connObj.Close();
             connObj.Dispose();
+        }
+
+        //
+        //Hashing a password with PBKDF2 and the given salt, kept as the Base64 of salt and hash
+        //joined by ':'
+        //
+        private static string HashPassword(string pwd, byte[] salt)
+        {
+            using (Rfc2898DeriveBytes pbkdf2 = new Rfc2898DeriveBytes(pwd, salt, 100000, HashAlgorithmName.SHA256))
+                return Convert.ToBase64String(salt) + ":" + Convert.ToBase64String(pbkdf2.GetBytes(32));
         }
 
         //
@@ -107,7 +118,7 @@ namespace SFSDataAccessLayer
             // find sector against stock ID
             MySqlCommand cmd = new MySqlCommand("select sector_id from StockInfo where Stock_ID = @stockID", conn);
             cmd.Parameters.AddWithValue("@stockID", stockID);
-            int sectorID = ((int)cmd.ExecuteScalar());
+            int sectorID = Convert.ToInt32(cmd.ExecuteScalar());
 
             MySqlDataAdapter daBooks;
             DataSet ds;
@@ -270,7 +281,9 @@ namespace SFSDataAccessLayer
                 cmd.Parameters.AddWithValue("@firstName", firstName);
                 cmd.Parameters.AddWithValue("@lastName", lastName);
                 cmd.Parameters.AddWithValue("@userId", userId);
-                cmd.Parameters.AddWithValue("@pwd", pwd);
+                byte[] salt = new byte[16];
+                RandomNumberGenerator.Create().GetBytes(salt);
+                cmd.Parameters.AddWithValue("@pwd", HashPassword(pwd, salt));
                 cmd.Parameters.AddWithValue("@email", email);
 
                 try
@@ -308,11 +321,12 @@ namespace SFSDataAccessLayer
         {
 
             MySqlConnection conn = CreateConnection(STR_CONNECTION_STRING);
-            MySqlCommand cmd = new MySqlCommand(" select count(1) from User_info where userid = @userName and password = @password", conn);
+            MySqlCommand cmd = new MySqlCommand(" select password from User_info where userid = @userName", conn);
             cmd.Parameters.AddWithValue("@userName", userName);
-            cmd.Parameters.AddWithValue("@password", password);
 
-            int checkUserValid = Convert.ToInt32(cmd.ExecuteScalar());
+            // the password is valid when it hashes with the stored salt to the stored hash
+            string storedPassword = Convert.ToString(cmd.ExecuteScalar());
+            int checkUserValid = storedPassword != "" && HashPassword(password, Convert.FromBase64String(storedPassword.Split(':')[0])) == storedPassword ? 1 : 0;
             if (checkUserValid == 0)
             {
                 //release the objects
