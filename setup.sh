@@ -21,5 +21,5 @@ CREATE DATABASE stockdb;
 CREATE OR REPLACE USER 'stockuser'@'%' IDENTIFIED BY 'stockpass';
 GRANT ALL PRIVILEGES ON stockdb.* TO 'stockuser'@'%';
 SQL
-mysql stockdb < 002_SFSDataAccessLayer/stockdb.sql
-mysql stockdb < 002_SFSDataAccessLayer/sampledata.sql
+mysql stockdb < SFSDataAccessLayer/stockdb.sql
+mysql stockdb < SFSDataAccessLayer/sampledata.sql

@@ -12,8 +12,8 @@ then
     exit 0
 fi
 
-dotnet build 001_StockForecasterService
-nohup fastcgi-mono-server4 /applications=/:"$PWD/001_StockForecasterService" /socket=tcp:127.0.0.1:9000 \
+dotnet build StockForecasterService
+nohup fastcgi-mono-server4 /applications=/:"$PWD/StockForecasterService" /socket=tcp:127.0.0.1:9000 \
     >.run/fastcgi.log 2>&1 &
 echo $! >.run/fastcgi.pid
 nginx -p "$PWD" -c nginx.conf
