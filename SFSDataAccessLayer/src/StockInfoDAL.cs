@@ -64,8 +64,8 @@ namespace SFSDataAccessLayer
             cmd.Parameters.AddWithValue("@stockID", stockID);
 
             //fill in data using dataadapter
-            MySqlDataAdapter daBooks = new MySqlDataAdapter(cmd);
-            daBooks.Fill(dt);
+            MySqlDataAdapter da = new MySqlDataAdapter(cmd);
+            da.Fill(dt);
 
             //add table in dataset
             DataSet ds = new DataSet();
@@ -93,8 +93,8 @@ namespace SFSDataAccessLayer
             cmd.Parameters.AddWithValue("@stockID", stockID);
 
             //fill in data using dataadapter
-            MySqlDataAdapter daBooks = new MySqlDataAdapter(cmd);
-            daBooks.Fill(dt);
+            MySqlDataAdapter da = new MySqlDataAdapter(cmd);
+            da.Fill(dt);
 
             //add table in dataset
             DataSet ds = new DataSet();
@@ -120,7 +120,7 @@ namespace SFSDataAccessLayer
             cmd.Parameters.AddWithValue("@stockID", stockID);
             int sectorID = Convert.ToInt32(cmd.ExecuteScalar());
 
-            MySqlDataAdapter daBooks;
+            MySqlDataAdapter da;
             DataSet ds;
             //prepare the command string
             cmd = new MySqlCommand("select Stock_ID, Name, current_value as 'Current Price' from StockInfo, stocks where sector_id = @sectorID and Stock_ID != @stockID and stocks.stock_name=StockInfo.Stock_ID", conn);
@@ -128,8 +128,8 @@ namespace SFSDataAccessLayer
             cmd.Parameters.AddWithValue("@stockID", stockID);
 
             //fill in data using dataadapter
-            daBooks = new MySqlDataAdapter(cmd);
-            daBooks.Fill(dt);
+            da = new MySqlDataAdapter(cmd);
+            da.Fill(dt);
 
             //add table in dataset
             ds = new DataSet();
@@ -153,8 +153,8 @@ namespace SFSDataAccessLayer
             MySqlCommand cmd = new MySqlCommand("select Date, 10AM, 11AM, 12PM, 1PM, 2PM, 3PM, 4PM from DayPrice where stock_name = @stockID", conn);
             cmd.Parameters.AddWithValue("@stockID", stockID);
 
-            MySqlDataAdapter daBooks = new MySqlDataAdapter(cmd);
-            daBooks.Fill(dt);
+            MySqlDataAdapter da = new MySqlDataAdapter(cmd);
+            da.Fill(dt);
 
             DataSet ds = new DataSet();
             ds.Tables.Add(dt);
@@ -179,8 +179,8 @@ namespace SFSDataAccessLayer
             cmd = new MySqlCommand("select date as 'Date', closing_price as 'Closing Price', opening_price as 'Opening Price', day_high as 'Day High', day_low as 'Day Low' from MonthPrice where stock_name = @stockID", conn);
             cmd.Parameters.AddWithValue("@stockID", stockID);
 
-            MySqlDataAdapter daBooks = new MySqlDataAdapter(cmd);
-            daBooks.Fill(dt);
+            MySqlDataAdapter da = new MySqlDataAdapter(cmd);
+            da.Fill(dt);
 
             DataSet ds = new DataSet();
             ds.Tables.Add(dt);
@@ -354,8 +354,8 @@ namespace SFSDataAccessLayer
             MySqlConnection conn = CreateConnection(STR_CONNECTION_STRING);
             MySqlCommand cmd = new MySqlCommand("select Name,Estd_Yr,Units,Sector_name,current_value from StockInfo inner join stocks on (StockInfo.stock_id = stocks.stock_name) inner join Sectors on (StockInfo.Sector_id = Sectors.Sector_id) where stock_id = @stockID", conn);
             cmd.Parameters.AddWithValue("@stockID", stockID);
-            MySqlDataAdapter daBooks = new MySqlDataAdapter(cmd);
-            daBooks.Fill(dt);
+            MySqlDataAdapter da = new MySqlDataAdapter(cmd);
+            da.Fill(dt);
             DataSet ds = new DataSet();
             ds.Tables.Add(dt);
 
