@@ -224,7 +224,6 @@ namespace SFSDataAccessLayer
                     finalValue[i] = tempValue[i * 5];
                 }
 
-                tempValue = new decimal[closingRows];
                 tempValue = finalValue;
             }
 
